@@ -121,27 +121,27 @@ namespace SaveMyCar
 					// not applied.
 					Function.Call(Hash.SET_VEHICLE_MOD_KIT, tempvehicle, 0); //Customize//
 					VEHICLE_MOD_1 = config.GetValue<int>(section, "VEHICLE_MOD_1", 0);
-					tempvehicle.SetMod(VehicleMod.Tank, VEHICLE_MOD_1, false);
+					tempvehicle.SetMod(VehicleMod.Aerials, VEHICLE_MOD_1, false);
 					VEHICLE_MOD_2 = config.GetValue<int>(section, "VEHICLE_MOD_2", 0);
-					tempvehicle.SetMod(VehicleMod.ArchCover, VEHICLE_MOD_2, false);
+					tempvehicle.SetMod(VehicleMod.AirFilter, VEHICLE_MOD_2, false);
 					VEHICLE_MOD_3 = config.GetValue<int>(section, "VEHICLE_MOD_3", 0);
-					tempvehicle.SetMod(VehicleMod.Trim, VEHICLE_MOD_3, false);
+					tempvehicle.SetMod(VehicleMod.ArchCover, VEHICLE_MOD_3, false);
 					VEHICLE_MOD_4 = config.GetValue<int>(section, "VEHICLE_MOD_4", 0);
 					tempvehicle.SetMod(VehicleMod.Armor, VEHICLE_MOD_4, false);
 					VEHICLE_MOD_5 = config.GetValue<int>(section, "VEHICLE_MOD_5", 0);
 					tempvehicle.SetMod(VehicleMod.Brakes, VEHICLE_MOD_5, false);
 					VEHICLE_MOD_6 = config.GetValue<int>(section, "VEHICLE_MOD_6", 0);
-					tempvehicle.SetMod(VehicleMod.Speakers, VEHICLE_MOD_6, false);
+					tempvehicle.SetMod(VehicleMod.ColumnShifterLevers, VEHICLE_MOD_6, false);
 					VEHICLE_MOD_7 = config.GetValue<int>(section, "VEHICLE_MOD_7", 0);
 					tempvehicle.SetMod(VehicleMod.Dashboard, VEHICLE_MOD_7, false);
 					VEHICLE_MOD_8 = config.GetValue<int>(section, "VEHICLE_MOD_8", 0);
 					tempvehicle.SetMod(VehicleMod.DialDesign, VEHICLE_MOD_8, false);
 					VEHICLE_MOD_9 = config.GetValue<int>(section, "VEHICLE_MOD_9", 0);
-					tempvehicle.SetMod(VehicleMod.SteeringWheels, VEHICLE_MOD_9, false);
+					tempvehicle.SetMod(VehicleMod.DoorSpeakers, VEHICLE_MOD_9, false);
 					VEHICLE_MOD_10 = config.GetValue<int>(section, "VEHICLE_MOD_10", 0);
 					tempvehicle.SetMod(VehicleMod.Engine, VEHICLE_MOD_10, false);
 					VEHICLE_MOD_11 = config.GetValue<int>(section, "VEHICLE_MOD_11", 0);
-					tempvehicle.SetMod(VehicleMod.Struts, VEHICLE_MOD_11, false);
+					tempvehicle.SetMod(VehicleMod.EngineBlock, VEHICLE_MOD_11, false);
 					VEHICLE_MOD_12 = config.GetValue<int>(section, "VEHICLE_MOD_12", 0);
 					tempvehicle.SetMod(VehicleMod.Exhaust, VEHICLE_MOD_12, false);
 					VEHICLE_MOD_13 = config.GetValue<int>(section, "VEHICLE_MOD_13", 0);
@@ -157,13 +157,13 @@ namespace SaveMyCar
 					VEHICLE_MOD_18 = config.GetValue<int>(section, "VEHICLE_MOD_18", 0);
 					tempvehicle.SetMod(VehicleMod.Horns, VEHICLE_MOD_18, false);
 					VEHICLE_MOD_19 = config.GetValue<int>(section, "VEHICLE_MOD_19", 0);
-					tempvehicle.SetMod(VehicleMod.AirFilter, VEHICLE_MOD_19, false);
+					tempvehicle.SetMod(VehicleMod.Hydraulics, VEHICLE_MOD_19, false);
 					VEHICLE_MOD_20 = config.GetValue<int>(section, "VEHICLE_MOD_20", 0);
 					tempvehicle.SetMod(VehicleMod.Livery, VEHICLE_MOD_20, false);
 					VEHICLE_MOD_21 = config.GetValue<int>(section, "VEHICLE_MOD_21", 0);
 					tempvehicle.SetMod(VehicleMod.Ornaments, VEHICLE_MOD_21, false);
 					VEHICLE_MOD_22 = config.GetValue<int>(section, "VEHICLE_MOD_22", 0);
-					tempvehicle.SetMod(VehicleMod.Trunk, VEHICLE_MOD_22, false);
+					tempvehicle.SetMod(VehicleMod.Plaques, VEHICLE_MOD_22, false);
 					VEHICLE_MOD_23 = config.GetValue<int>(section, "VEHICLE_MOD_23", 0);
 					tempvehicle.SetMod(VehicleMod.PlateHolder, VEHICLE_MOD_23, false);
 					VEHICLE_MOD_24 = config.GetValue<int>(section, "VEHICLE_MOD_24", 0);
@@ -173,21 +173,21 @@ namespace SaveMyCar
 					VEHICLE_MOD_26 = config.GetValue<int>(section, "VEHICLE_MOD_26", 0);
 					tempvehicle.SetMod(VehicleMod.Roof, VEHICLE_MOD_26, false);
 					VEHICLE_MOD_27 = config.GetValue<int>(section, "VEHICLE_MOD_27", 0);
-					tempvehicle.SetMod(VehicleMod.ShiftLever, VEHICLE_MOD_27, false);
+					tempvehicle.SetMod(VehicleMod.Seats, VEHICLE_MOD_27, false);
 					VEHICLE_MOD_28 = config.GetValue<int>(section, "VEHICLE_MOD_28", 0);
 					tempvehicle.SetMod(VehicleMod.SideSkirt, VEHICLE_MOD_28, false);
 					VEHICLE_MOD_29 = config.GetValue<int>(section, "VEHICLE_MOD_29", 0);
-					tempvehicle.SetMod(VehicleMod.Hydraulics, VEHICLE_MOD_29, false);
+					tempvehicle.SetMod(VehicleMod.Speakers, VEHICLE_MOD_29, false);
 					VEHICLE_MOD_30 = config.GetValue<int>(section, "VEHICLE_MOD_30", 0);
 					tempvehicle.SetMod(VehicleMod.Spoilers, VEHICLE_MOD_30, false);
 					VEHICLE_MOD_31 = config.GetValue<int>(section, "VEHICLE_MOD_31", 0);
-					tempvehicle.SetMod(VehicleMod.Plaques, VEHICLE_MOD_31, false);
+					tempvehicle.SetMod(VehicleMod.SteeringWheels, VEHICLE_MOD_31, false);
 					VEHICLE_MOD_32 = config.GetValue<int>(section, "VEHICLE_MOD_32", 0);
 					tempvehicle.SetMod(VehicleMod.Suspension, VEHICLE_MOD_32, false);
 					VEHICLE_MOD_33 = config.GetValue<int>(section, "VEHICLE_MOD_33", 0);
 					tempvehicle.SetMod(VehicleMod.Transmission, VEHICLE_MOD_33, false);
 					VEHICLE_MOD_34 = config.GetValue<int>(section, "VEHICLE_MOD_34", 0);
-					tempvehicle.SetMod(VehicleMod.Windows, VEHICLE_MOD_34, false);
+					tempvehicle.SetMod(VehicleMod.Trim, VEHICLE_MOD_34, false);
 					VEHICLE_MOD_35 = config.GetValue<int>(section, "VEHICLE_MOD_35", 0);
 					tempvehicle.SetMod(VehicleMod.TrimDesign, VEHICLE_MOD_35, false);
 					VEHICLE_MOD_36 = config.GetValue<int>(section, "VEHICLE_MOD_36", 0);
@@ -199,11 +199,11 @@ namespace SaveMyCar
 					VEHICLE_MOD_38 = config.GetValue<int>(section, "VEHICLE_MOD_38", 0);
 					tempvehicle.SetMod(VehicleMod.VanityPlates, VEHICLE_MOD_38, false);
 					VEHICLE_MOD_39 = config.GetValue<int>(section, "VEHICLE_MOD_39", 0);
-					tempvehicle.SetMod(VehicleMod.EngineBlock, VEHICLE_MOD_39, false);
+					tempvehicle.SetMod(VehicleMod.Trunk, VEHICLE_MOD_39, false);
 					VEHICLE_MOD_40 = config.GetValue<int>(section, "VEHICLE_MOD_40", 0);
 					tempvehicle.SetMod((VehicleMod)45, VEHICLE_MOD_40, false);
 					VEHICLE_MOD_41 = config.GetValue<int>(section, "VEHICLE_MOD_41", 0);
-					tempvehicle.SetMod(VehicleMod.Aerials, VEHICLE_MOD_41, false);
+					tempvehicle.SetMod(VehicleMod.Struts, VEHICLE_MOD_41, false);
 					VEHICLE_MOD_42 = config.GetValue<int>(section, "VEHICLE_MOD_42", 0);
 					tempvehicle.SetMod(VehicleMod.BackWheels, VEHICLE_MOD_42, false);
 					VEHICLE_XENON = config.GetValue<bool>(section, "VEHICLE_XENON", false);
@@ -250,14 +250,15 @@ namespace SaveMyCar
 					tempvehicle.BodyHealth = VEHICLE_BODY_HEALTH;
 					VEHICLE_RIGHT_WINDOW = config.GetValue<bool>(section, "VEHICLE_RIGHT_WINDOW", false);
 					// The window keys store "intact", so false smashes the window; because the
-					// default is false, a missing key also smashes it.
-					if (VEHICLE_RIGHT_WINDOW == false) { tempvehicle.SmashWindow(VehicleWindow.FrontRightWindow); }
+					// default is false, a missing key also smashes it. Each key smashes the window
+					// index it was saved from: RIGHT=0, LEFT=1, RIGHT_REAR=2, LEFT_REAR=3.
+					if (VEHICLE_RIGHT_WINDOW == false) { tempvehicle.SmashWindow(VehicleWindow.FrontLeftWindow); }
 					VEHICLE_LEFT_WINDOW = config.GetValue<bool>(section, "VEHICLE_LEFT_WINDOW", false);
-					if (VEHICLE_LEFT_WINDOW == false) { tempvehicle.SmashWindow(VehicleWindow.FrontLeftWindow); }
+					if (VEHICLE_LEFT_WINDOW == false) { tempvehicle.SmashWindow(VehicleWindow.FrontRightWindow); }
 					VEHICLE_RIGHT_REAR_WINDOW = config.GetValue<bool>(section, "VEHICLE_RIGHT_REAR_WINDOW", false);
-					if (VEHICLE_RIGHT_REAR_WINDOW == false) { tempvehicle.SmashWindow(VehicleWindow.BackRightWindow); }
+					if (VEHICLE_RIGHT_REAR_WINDOW == false) { tempvehicle.SmashWindow(VehicleWindow.BackLeftWindow); }
 					VEHICLE_LEFT_REAR_WINDOW = config.GetValue<bool>(section, "VEHICLE_LEFT_REAR_WINDOW", false);
-					if (VEHICLE_LEFT_REAR_WINDOW == false) { tempvehicle.SmashWindow(VehicleWindow.BackLeftWindow); }
+					if (VEHICLE_LEFT_REAR_WINDOW == false) { tempvehicle.SmashWindow(VehicleWindow.BackRightWindow); }
 					VEHICLE_LEFT_HEADLIGHT = config.GetValue<bool>(section, "VEHICLE_LEFT_HEADLIGHT", false);
 					tempvehicle.LeftHeadLightBroken = VEHICLE_LEFT_HEADLIGHT;
 					VEHICLE_RIGHT_HEADLIGHT = config.GetValue<bool>(section, "VEHICLE_RIGHT_HEADLIGHT", false);
@@ -298,18 +299,18 @@ namespace SaveMyCar
 					if (VEHICLE_TRUNK_OPEN == true) { tempvehicle.OpenDoor(VehicleDoor.Trunk, true, true); }
 					VEHICLE_TIRE_1 = config.GetValue<bool>(section, "VEHICLE_TIRE_1", false);
 					// Tyre keys do not map in order to wheel indices: keys 1, 2, 3, 4, 5 and 6
-					// burst wheels 1, 2, 4, 5, 3 and 4, so a key's number is not its wheel index.
-					if (VEHICLE_TIRE_1 == true) { tempvehicle.BurstTire(1); }
+					// burst wheels 0, 1, 4, 5, 2 and 3, the mapping they were saved with.
+					if (VEHICLE_TIRE_1 == true) { tempvehicle.BurstTire(0); }
 					VEHICLE_TIRE_2 = config.GetValue<bool>(section, "VEHICLE_TIRE_2", false);
-					if (VEHICLE_TIRE_2 == true) { tempvehicle.BurstTire(2); }
+					if (VEHICLE_TIRE_2 == true) { tempvehicle.BurstTire(1); }
 					VEHICLE_TIRE_3 = config.GetValue<bool>(section, "VEHICLE_TIRE_3", false);
 					if (VEHICLE_TIRE_3 == true) { tempvehicle.BurstTire(4); }
 					VEHICLE_TIRE_4 = config.GetValue<bool>(section, "VEHICLE_TIRE_4", false);
 					if (VEHICLE_TIRE_4 == true) { tempvehicle.BurstTire(5); }
 					VEHICLE_TIRE_5 = config.GetValue<bool>(section, "VEHICLE_TIRE_5", false);
-					if (VEHICLE_TIRE_5 == true) { tempvehicle.BurstTire(3); }
+					if (VEHICLE_TIRE_5 == true) { tempvehicle.BurstTire(2); }
 					VEHICLE_TIRE_6 = config.GetValue<bool>(section, "VEHICLE_TIRE_6", false);
-					if (VEHICLE_TIRE_6 == true) { tempvehicle.BurstTire(4);	}
+					if (VEHICLE_TIRE_6 == true) { tempvehicle.BurstTire(3);	}
 					VEHICLE_STOLEN = config.GetValue<bool>(section, "VEHICLE_STOLEN", false);
 					tempvehicle.IsStolen = VEHICLE_STOLEN;
 					VEHICLE_FUEL_LEVEL = config.GetValue<float>(section, "VEHICLE_FUEL_LEVEL", 0);

@@ -38,9 +38,9 @@ namespace SaveMyCar
                         // The existence check uses a path relative to the game's working folder.
                         // If the file is missing, a subtitle is shown in place of the icon on
                         // every pass.
-                        if (File.Exists("scripts\\SaveMyCar\\Remove.png"))
+                        if (File.Exists("scripts/SaveMyCar/Remove.png"))
                         {
-                            UI.DrawTexture(".\\Scripts\\SaveMyCar\\Remove.png", 0, 1, 60, new Point(UI.WorldToScreen(position).X - 7, UI.WorldToScreen(position).Y - 25), new Size(49, 49));
+                            UI.DrawTexture("./Scripts/SaveMyCar/Remove.png", 0, 1, 60, new Point(UI.WorldToScreen(position).X - 7, UI.WorldToScreen(position).Y - 25), new Size(49, 49));
                         }
                         else
                         {
@@ -53,9 +53,9 @@ namespace SaveMyCar
                     {
                         var position = new Vector3(closestCharVehicle.Position.X, closestCharVehicle.Position.Y, closestCharVehicle.Position.Z + 1.0f);
                         UI.WorldToScreen(position);
-                        if (File.Exists("scripts\\SaveMyCar\\Save.png"))
+                        if (File.Exists("scripts/SaveMyCar/Save.png"))
                         {
-                            UI.DrawTexture(".\\Scripts\\SaveMyCar\\Save.png", 0, 1, 60, new Point(UI.WorldToScreen(position).X - 7, UI.WorldToScreen(position).Y - 25), new Size(49, 49));
+                            UI.DrawTexture("./Scripts/SaveMyCar/Save.png", 0, 1, 60, new Point(UI.WorldToScreen(position).X - 7, UI.WorldToScreen(position).Y - 25), new Size(49, 49));
                         }
                         else
                         {
@@ -267,10 +267,10 @@ namespace SaveMyCar
                         slot1.SetValue<float>(section, "VEHICLE_KM_COUNTER", speed + VEHICLE_KM_COUNTER);
                         slot1.Save();
                     }
-                    // This comparison reads the counter as an int, while the lines above store a
-                    // float. At or above the limit (default 50000) the wear below is applied again
-                    // every second for as long as the slot holds a vehicle.
-                    if (slot1.GetValue<int>(section, "VEHICLE_KM_COUNTER", 0) >= settings.GetValue<int>("SETTINGS", "VEHICLE_MILEAGE_EXPLOTATION_LIMIT", 50000))
+                    // The counter is read back as the float the lines above store. At or above the
+                    // limit (default 50000) the wear below is applied again every second for as
+                    // long as the slot holds a vehicle.
+                    if (slot1.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0) >= settings.GetValue<int>("SETTINGS", "VEHICLE_MILEAGE_EXPLOTATION_LIMIT", 50000))
                     {
                         // Engine health is only lowered to 200, never raised, so a more damaged
                         // engine keeps its lower value.
@@ -295,7 +295,7 @@ namespace SaveMyCar
                         slot2.SetValue<float>(section, "VEHICLE_KM_COUNTER", speed + VEHICLE_KM_COUNTER);
                         slot2.Save();
                     }
-                    if (slot2.GetValue<int>(section, "VEHICLE_KM_COUNTER", 0) >= settings.GetValue<int>("SETTINGS", "VEHICLE_MILEAGE_EXPLOTATION_LIMIT", 50000))
+                    if (slot2.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0) >= settings.GetValue<int>("SETTINGS", "VEHICLE_MILEAGE_EXPLOTATION_LIMIT", 50000))
                     {
                         if (PersonalVehicle2.EngineHealth > 200.0f)
                         {
@@ -318,7 +318,7 @@ namespace SaveMyCar
                         slot3.SetValue<float>(section, "VEHICLE_KM_COUNTER", speed + VEHICLE_KM_COUNTER);
                         slot3.Save();
                     }
-                    if (slot3.GetValue<int>(section, "VEHICLE_KM_COUNTER", 0) >= settings.GetValue<int>("SETTINGS", "VEHICLE_MILEAGE_EXPLOTATION_LIMIT", 50000))
+                    if (slot3.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0) >= settings.GetValue<int>("SETTINGS", "VEHICLE_MILEAGE_EXPLOTATION_LIMIT", 50000))
                     {
                         if (PersonalVehicle3.EngineHealth > 200.0f)
                         {
@@ -926,14 +926,14 @@ namespace SaveMyCar
 
                     if (settings.GetValue<bool>("Settings", "HINT_TOGGLE", true))
                     {
-                        int SaveRemove = settings.GetValue<int>("CONTROLS", "SAVE_REMOVE_CAR_BUTTON", 131);
+                        int SaveRemove = settings.GetValue<int>("SETTINGS", "SAVE_REMOVE_CAR_BUTTON", 131);
                         // The configured control number is cast to Inputs, and its enum name is
                         // placed between tildes in the hint text. A number with no enum member
                         // comes out as plain digits.
                         string Hint1 = ((Inputs)SaveRemove).ToString();
-                        int LockUnlock = settings.GetValue<int>("CONTROLS", "LOCK_UNLOCK_CAR", 76);
+                        int LockUnlock = settings.GetValue<int>("SETTINGS", "LOCK_UNLOCK_CAR", 72);
                         string Hint2 = ((Inputs)LockUnlock).ToString();
-                        int MilesHint = settings.GetValue<int>("CONTROLS", "SHOW_MPH_TRAVELLED", 37);
+                        int MilesHint = settings.GetValue<int>("SETTINGS", "SHOW_MPH_TRAVELLED", 37);
                         string Hint3 = ((Inputs)MilesHint).ToString();
 
                         // Unsaved vehicles only get the save hint. Saved ones also show lock or
@@ -966,5 +966,28 @@ namespace SaveMyCar
                 }
             }
         }
+
+        /// <summary>
+        /// Shows the text as the game's help text in the top-left box, built like the feed
+        /// notifications: begin with "STRING", add the text as a component, then display it.
+        /// </summary>
+        private void ShowHintString(string text)
+        {
+            Function.Call(Hash.BEGIN_TEXT_COMMAND_DISPLAY_HELP, "STRING");
+            Function.Call(Hash.ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME, text);
+            Function.Call(Hash.END_TEXT_COMMAND_DISPLAY_HELP, 0, false, false, -1);
+        }
+    }
+
+    /// <summary>
+    /// The game's controls that the settings name, by their control numbers. A name between
+    /// tildes in help text shows as that control's button.
+    /// </summary>
+    public enum Inputs
+    {
+        INPUT_SELECT_WEAPON = 37,
+        INPUT_VEH_BRAKE = 72,
+        INPUT_VEH_HANDBRAKE = 76,
+        INPUT_VEH_SUB_ASCEND = 131
     }
 }

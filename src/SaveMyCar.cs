@@ -23,10 +23,10 @@ namespace SaveMyCar
         /// Paths are relative to the game's working directory. Each slot file holds one section per
         /// character.
         /// </summary>
-        ScriptSettings settings = ScriptSettings.Load("scripts\\SaveMyCar\\SaveMyCar.ini");
-        ScriptSettings slot1 = ScriptSettings.Load("scripts\\SaveMyCar\\slot1.ini");
-        ScriptSettings slot2 = ScriptSettings.Load("scripts\\SaveMyCar\\slot2.ini");
-        ScriptSettings slot3 = ScriptSettings.Load("scripts\\SaveMyCar\\slot3.ini");
+        ScriptSettings settings = ScriptSettings.Load("scripts/SaveMyCar/SaveMyCar.ini");
+        ScriptSettings slot1 = ScriptSettings.Load("scripts/SaveMyCar/slot1.ini");
+        ScriptSettings slot2 = ScriptSettings.Load("scripts/SaveMyCar/slot2.ini");
+        ScriptSettings slot3 = ScriptSettings.Load("scripts/SaveMyCar/slot3.ini");
 
         /// <summary>
         /// Holds the next slot to check, which cycles through 1, 2 and 3.
@@ -131,9 +131,9 @@ namespace SaveMyCar
         /// </summary>
         private void SetAlarmSoundEffect()
         {
-            if (File.Exists("scripts\\SaveMyCar\\lock.wav"))
+            if (File.Exists("scripts/SaveMyCar/lock.wav"))
             {
-                WavereaderDown = new WaveFileReader("scripts\\SaveMyCar\\lock.wav");
+                WavereaderDown = new WaveFileReader("scripts/SaveMyCar/lock.wav");
                 wavechanDown = new WaveChannel32(WavereaderDown);
                 volumeDown = settings.GetValue<float>("SETTINGS", "GLOBAL VOLUME DOWN", 30f);
                 DSODown = new DirectSoundOut();
@@ -151,9 +151,9 @@ namespace SaveMyCar
                 UI.ShowSubtitle("lock.wav is not found!");
             }
 
-            if (File.Exists("scripts\\SaveMyCar\\beep.wav"))
+            if (File.Exists("scripts/SaveMyCar/beep.wav"))
             {
-                WavereaderDown = new WaveFileReader("scripts\\SaveMyCar\\beep.wav");
+                WavereaderDown = new WaveFileReader("scripts/SaveMyCar/beep.wav");
                 wavechanDown = new WaveChannel32(WavereaderDown);
                 volumeDown = settings.GetValue<float>("SETTINGS", "GLOBAL VOLUME DOWN", 30f);
                 DSODown = new DirectSoundOut();
@@ -170,9 +170,9 @@ namespace SaveMyCar
             // unless they are spaced out like this.
             Wait(250);
 
-            if (File.Exists("scripts\\SaveMyCar\\beep.wav"))
+            if (File.Exists("scripts/SaveMyCar/beep.wav"))
             {
-                WavereaderDown = new WaveFileReader("scripts\\SaveMyCar\\beep.wav");
+                WavereaderDown = new WaveFileReader("scripts/SaveMyCar/beep.wav");
                 wavechanDown = new WaveChannel32(WavereaderDown);
                 volumeDown = settings.GetValue<float>("SETTINGS", "GLOBAL VOLUME DOWN", 30f);
                 DSODown = new DirectSoundOut();
@@ -193,9 +193,9 @@ namespace SaveMyCar
         /// </summary>
         private void UnsetAlarmSoundEffect()
         {
-            if (File.Exists("scripts\\SaveMyCar\\lock.wav"))
+            if (File.Exists("scripts/SaveMyCar/lock.wav"))
             {
-                WavereaderDown = new WaveFileReader("scripts\\SaveMyCar\\lock.wav");
+                WavereaderDown = new WaveFileReader("scripts/SaveMyCar/lock.wav");
                 wavechanDown = new WaveChannel32(WavereaderDown);
                 volumeDown = settings.GetValue<float>("SETTINGS", "GLOBAL VOLUME DOWN", 30f);
                 DSODown = new DirectSoundOut();
@@ -210,9 +210,9 @@ namespace SaveMyCar
             }
             Wait(200);
 
-            if (File.Exists("scripts\\SaveMyCar\\beep.wav"))
+            if (File.Exists("scripts/SaveMyCar/beep.wav"))
             {
-                WavereaderDown = new WaveFileReader("scripts\\SaveMyCar\\beep.wav");
+                WavereaderDown = new WaveFileReader("scripts/SaveMyCar/beep.wav");
                 wavechanDown = new WaveChannel32(WavereaderDown);
                 volumeDown = settings.GetValue<float>("SETTINGS", "GLOBAL VOLUME DOWN", 30f);
                 DSODown = new DirectSoundOut();
