@@ -24,15 +24,15 @@ namespace SaveMyCar
 			CharacterDetectionFunction();
 			if (i == 1)
 			{
-				loading1 = true;
 				tempvehicle = PersonalVehicle1;
 				config = slot1;
-				// The slot counts as filled only when the key exists and the model is not 0. In
-				// any other case nothing is spawned, and the loading flag set above stays true.
+				// The slot counts as filled only when the key exists and the model is not 0. Only
+				// then is the loading flag set; in any other case nothing is spawned.
 				if (config.GetValue(section, "VEHICLE_MODEL") != null)
 				{
 					if (config.GetValue<uint>(section, "VEHICLE_MODEL", 0) != 0)
 					{
+				loading1 = true;
 				tempmodel = config.GetValue<uint>(section, "VEHICLE_MODEL", 0);
 							}
 				}
@@ -41,13 +41,13 @@ namespace SaveMyCar
 		}
 			if (i == 2)
 			{
-				loading2 = true;
 				tempvehicle = PersonalVehicle2;
 				config = slot2;
 				if (config.GetValue(section, "VEHICLE_MODEL") != null)
 				{
 					if (config.GetValue<uint>(section, "VEHICLE_MODEL", 0) != 0)
 					{
+						loading2 = true;
 						tempmodel = config.GetValue<uint>(section, "VEHICLE_MODEL", 0);
 					}
 				}
@@ -55,13 +55,13 @@ namespace SaveMyCar
 			}
 			if (i == 3)
 			{
-				loading3 = true;
 				tempvehicle = PersonalVehicle3;
 				config = slot3;
 				if (config.GetValue(section, "VEHICLE_MODEL") != null)
 				{
 					if (config.GetValue<uint>(section, "VEHICLE_MODEL", 0) != 0)
 					{
+						loading3 = true;
 						tempmodel = config.GetValue<uint>(section, "VEHICLE_MODEL", 0);
 					}
 				}

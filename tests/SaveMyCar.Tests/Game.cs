@@ -46,6 +46,9 @@ namespace SaveMyCar.Tests
             return output.ToString();
         }
 
+        /// <summary>Looks at the car and presses the save key with the phone out.</summary>
+        protected string Save(int number) => Play("look " + number, "phone on", "press 131", "wait 1000");
+
         protected static Vehicle Car(int number) => World.Vehicles.Find(v => v.number == number);
 
         protected static ScriptSettings Slot(int n) => ScriptSettings.Load($"scripts/SaveMyCar/slot{n}.ini");
