@@ -17,7 +17,7 @@ namespace StandIn
         public readonly Ped Player = new Ped { Model = unchecked((int)World.Joaat("PLAYER_ZERO")) };
         public readonly List<Script> Scripts = new List<Script>();
         public readonly HashSet<uint> LoadedModels = new HashSet<uint>(), BoatModels = new HashSet<uint>();
-        public readonly Dictionary<uint, string> ModelNames = new Dictionary<uint, string>();
+        public readonly Dictionary<uint, string> ModelNames = new Dictionary<uint, string> { [World.Joaat("PLAYER_ZERO")] = "PLAYER_ZERO" };
         public readonly Dictionary<string, KeyValuePair<string, int>> Shown = new Dictionary<string, KeyValuePair<string, int>>();
         public HashSet<int> Pressed = new HashSet<int>(), NextPressed = new HashSet<int>();
         public bool PhoneOut, GettingIn, Switching, Cutscene;
