@@ -48,8 +48,9 @@ namespace StandIn
             switch (a[0])
             {
                 case "character":
-                    player.Model = unchecked((int)World.Joaat(a[1]));
-                    state.ModelNames[World.Joaat(a[1])] = a[1];
+                    uint character = World.Joaat(a[1]);
+                    player.Model = unchecked((int)character);
+                    state.ModelNames[character] = a[1];
                     break;
                 case "vehicle":
                     uint model = World.Joaat(a[1]);
@@ -66,16 +67,12 @@ namespace StandIn
                     player.Position = to;
                     if (player.vehicle != null)
                         player.vehicle.Position = to;
-                    state.CamPosition = to + new Vector3(0, 0, 0.5f);
-                    state.CamRotation = new Vector3(0, 0, player.Rotation.Z);
+                    Aim(to);
                     break;
                 case "look":
                     Vector3 target = Find(a[1]).Position;
                     Face(target);
-                    state.CamPosition = player.Position + new Vector3(0, 0, 0.5f);
-                    Vector3 d = target - state.CamPosition;
-                    double pitch = Math.Atan2(d.Z, Math.Sqrt(d.X * d.X + d.Y * d.Y)) * 180 / Math.PI;
-                    state.CamRotation = new Vector3((float)pitch, 0, player.Rotation.Z);
+                    Aim(target);
                     break;
                 case "phone":
                     state.PhoneOut = a[1] == "on";
@@ -146,6 +143,15 @@ namespace StandIn
                 World.Player.Rotation = new Vector3(0, 0, (float)(Math.Atan2(-d.X, d.Y) * 180 / Math.PI));
         }
 
+        /// <summary>Puts the camera at the player's head, along the heading, pitched to the point.</summary>
+        static void Aim(Vector3 point)
+        {
+            World.State.CamPosition = World.Player.Position + new Vector3(0, 0, 0.5f);
+            Vector3 d = point - World.State.CamPosition;
+            double pitch = Math.Atan2(d.Z, Math.Sqrt(d.X * d.X + d.Y * d.Y)) * 180 / Math.PI;
+            World.State.CamRotation = new Vector3((float)pitch, 0, World.Player.Rotation.Z);
+        }
+
         static MemberInfo Member(object owner, string name)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase;
@@ -153,10 +159,7 @@ namespace StandIn
                 ?? throw new ArgumentException("no member " + name);
         }
 
-        static object Parse(string text, Type type) =>
-            type.IsEnum ? Enum.Parse(type, text, true)
-            : type == typeof(float) || type == typeof(int) || type == typeof(bool) || type == typeof(string) ? Convert.ChangeType(text, type, CultureInfo.InvariantCulture)
-            : TypeDescriptor.GetConverter(type).ConvertFromInvariantString(text);
+        static object Parse(string text, Type type) => TypeDescriptor.GetConverter(type).ConvertFromInvariantString(text);
 
         static void Show(string number)
         {

@@ -116,7 +116,7 @@ namespace GTA.Native
                 case 0x0B4DF1FA60C0E664: w.HudComponentFrame = w.Frame; return null;
                 case 0xFB71170B7E76ACBA: return V() == null ? -1 : V().bones.IndexOf((string)Arg(1));
                 case 0x6D645D59FB5F5AD3: V()?.bones.Remove("windscreen"); return null;
-                case 0x9F47B058362C84B5: return (Arg(0) as Entity) == null ? 0u : (uint)((Entity)Arg(0)).Model.Hash;
+                case 0x9F47B058362C84B5: return Arg(0) is Entity modelled ? (uint)modelled.Model.Hash : 0u;
                 case 0xD24D37CC275948CC: return StandIn.World.Joaat((string)Arg(0));
                 case 0x14D6F5678D8F1B37: return w.CamPosition;
                 case 0x837765A25378F0BB: return w.CamRotation;

@@ -75,15 +75,7 @@ namespace GTA
                 return defaultvalue;
             try
             {
-                Type type = typeof(T);
-                if (type.IsEnum)
-                    return (T)Enum.Parse(type, text, true);
-                if (type == typeof(string))
-                    return (T)(object)text;
-                var converter = TypeDescriptor.GetConverter(type);
-                if (!(converter is BaseNumberConverter) && converter.CanConvertFrom(typeof(string)))
-                    return (T)converter.ConvertFromInvariantString(text);
-                return (T)Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+                return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(text);
             }
             catch (Exception)
             {
