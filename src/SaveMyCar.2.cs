@@ -408,6 +408,7 @@ namespace SaveMyCar
                 {
                     // If it has the windshield bone
                     config.SetValue(section, "VEHICLE_WINDSHIELD", true);
+                    VEHICLE_WINDSHIELD = config.GetValue<bool>(section, "VEHICLE_WINDSHIELD", true);
                 }
 
                 // This uses the same bone check as above, but for the rear screen bone
@@ -423,6 +424,7 @@ namespace SaveMyCar
                 {
                     // If it has the rear windshield bone
                     config.SetValue(section, "VEHICLE_REAR_WINDOW", true);
+                    VEHICLE_REAR_WINDOW = config.GetValue<bool>(section, "VEHICLE_REAR_WINDOW", true);
                 }
 
                 // All the keys above are changed only in memory until this call. A single Save

@@ -426,7 +426,10 @@ namespace SaveMyCar
                 VEHICLE_WINDSHIELD = config.GetValue<bool>(section, "VEHICLE_WINDSHIELD", true);
             }
             else
+            {
                 config.SetValue<bool>(section, "VEHICLE_WINDSHIELD", true);
+                VEHICLE_WINDSHIELD = config.GetValue<bool>(section, "VEHICLE_WINDSHIELD", true);
+            }
 
             //---BROKEN REAR WINDSHIELD
             int rearWindshield = Function.Call<int>(Hash.GET_ENTITY_BONE_INDEX_BY_NAME, closestCharVehicle, "windscreen_r");
@@ -438,7 +441,10 @@ namespace SaveMyCar
                 VEHICLE_REAR_WINDOW = config.GetValue<bool>(section, "VEHICLE_REAR_WINDOW", true);
             }
             else
+            {
                 config.SetValue<bool>(section, "VEHICLE_REAR_WINDOW", true);
+                VEHICLE_REAR_WINDOW = config.GetValue<bool>(section, "VEHICLE_REAR_WINDOW", true);
+            }
 
             // Everything above is kept in memory until this call. If the method throws before this
             // point, nothing from this save reaches the file.

@@ -96,6 +96,9 @@ namespace SaveMyCar
 					// Only rotation Z is passed, as the heading. The X and Y values read above are
 					// not used when spawning.
 					tempvehicle = World.CreateVehicle(VEHICLE_MODEL, vehicleposition, VEHICLE_ROTATION_Z);
+					// SET_MODEL_AS_NO_LONGER_NEEDED: the spawned car keeps its model; the request
+					// is let go.
+					Function.Call((Hash)0xE532F5D78798DAAB, tempmodel);
 					if (i == 1){ PersonalVehicle1 = tempvehicle;}
 					if (i == 2){ PersonalVehicle2 = tempvehicle;}
 					if (i == 3){ PersonalVehicle3 = tempvehicle;}
@@ -264,11 +267,11 @@ namespace SaveMyCar
 					VEHICLE_RIGHT_HEADLIGHT = config.GetValue<bool>(section, "VEHICLE_RIGHT_HEADLIGHT", false);
 					tempvehicle.RightHeadLightBroken = VEHICLE_RIGHT_HEADLIGHT;
 					VEHICLE_ENGINE_STAT = config.GetValue<bool>(section, "VEHICLE_ENGINE_STAT", false);
-					// The engine flag sets both driveability and the engine state, so a car saved
-					// with its engine off is restored as not driveable.
+					// The engine flag sets the engine state; either way the car is restored
+					// driveable, so a car saved with its engine off can still be driven.
 					if (VEHICLE_ENGINE_STAT == true){ tempvehicle.IsDriveable = true; Function.Call(Hash.SET_VEHICLE_ENGINE_ON, tempvehicle, true, true, true);
 					}
-					else{tempvehicle.IsDriveable = false; Function.Call(Hash.SET_VEHICLE_ENGINE_ON, tempvehicle, false, false, false);}
+					else{tempvehicle.IsDriveable = true; Function.Call(Hash.SET_VEHICLE_ENGINE_ON, tempvehicle, false, false, false);}
 					VEHICLE_HEADLIGHTS_STAT = config.GetValue<bool>(section, "VEHICLE_HEADLIGHTS_STAT", false);
 					tempvehicle.LightsOn = VEHICLE_HEADLIGHTS_STAT;
 					VEHICLE_LEFT_DOOR = config.GetValue<bool>(section, "VEHICLE_LEFT_DOOR", false);
@@ -315,7 +318,7 @@ namespace SaveMyCar
 					tempvehicle.IsStolen = VEHICLE_STOLEN;
 					VEHICLE_FUEL_LEVEL = config.GetValue<float>(section, "VEHICLE_FUEL_LEVEL", 0);
 					tempvehicle.FuelLevel = VEHICLE_FUEL_LEVEL;
-					VEHICLE_KM_COUNTER = config.GetValue<int>(section, "VEHICLE_KM_COUNTER", 0);
+					VEHICLE_KM_COUNTER = config.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0);
 					var wsbone = Function.Call<int>(Hash.GET_ENTITY_BONE_INDEX_BY_NAME, tempvehicle, "windscreen");
 					// This defaults to true, so a slot without this key keeps its windscreen.
 					VEHICLE_WINDSHIELD = config.GetValue<bool>(section, "VEHICLE_WINDSHIELD", true);

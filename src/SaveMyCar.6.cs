@@ -255,10 +255,9 @@ namespace SaveMyCar
                     }
                     else
                     {
-                        // The stored float is truncated to int before the new speed is added, so
-                        // the fractional part is dropped every second. Example: stored 1234.9 is
-                        // read as 1234, and adding 5.4 writes back 1239.4, not 1240.3.
-                        VEHICLE_KM_COUNTER = (int)slot1.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0);
+                        // The stored float is read back whole, so the fraction carries over to the
+                        // next second. Example: stored 1234.9 plus 5.4 writes back 1240.3.
+                        VEHICLE_KM_COUNTER = slot1.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0);
                         // The counter advances once per second by the vehicle's current speed
                         // divided by 3.7, so the total grows with time spent moving, not with
                         // distance sampled between positions. Example: at a speed of 20 the
@@ -290,7 +289,7 @@ namespace SaveMyCar
                     }
                     else
                     {
-                        VEHICLE_KM_COUNTER = (int)slot2.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0);
+                        VEHICLE_KM_COUNTER = slot2.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0);
                         var speed = (PersonalVehicle2.Speed) / 3.7f;
                         slot2.SetValue<float>(section, "VEHICLE_KM_COUNTER", speed + VEHICLE_KM_COUNTER);
                         slot2.Save();
@@ -313,7 +312,7 @@ namespace SaveMyCar
                     }
                     else
                     {
-                        VEHICLE_KM_COUNTER = (int)slot3.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0);
+                        VEHICLE_KM_COUNTER = slot3.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0);
                         var speed = (PersonalVehicle3.Speed) / 3.7f;
                         slot3.SetValue<float>(section, "VEHICLE_KM_COUNTER", speed + VEHICLE_KM_COUNTER);
                         slot3.Save();
@@ -331,11 +330,12 @@ namespace SaveMyCar
 
 
                 // Once the player is more than 7 units from the selected vehicle, the game may
-                // release it again and the selection is dropped. The raycast further down can pick
-                // it up again.
+                // release it again, unless it is a saved car, and the selection is dropped. The
+                // raycast further down can pick it up again.
                 if (closestCharVehicle != null && Game.Player.Character.Position.DistanceTo(closestCharVehicle.Position) > 7)
                 {
-                    closestCharVehicle.MarkAsNoLongerNeeded();
+                    if (closestCharVehicle != PersonalVehicle1 && closestCharVehicle != PersonalVehicle2 && closestCharVehicle != PersonalVehicle3)
+                        closestCharVehicle.MarkAsNoLongerNeeded();
                     closestCharVehicle = null;
                     Marker = false;
                 }
@@ -768,9 +768,9 @@ namespace SaveMyCar
                                     WriteVehicleData(3);
                                 }
 
-                                else if (closestCharVehicle.Model.Hash == (int)slot2.GetValue<uint>(section, "VEHICLE_MODEL", 0) && closestCharVehicle.Model.Hash == (int)slot3.GetValue<uint>(section, "VEHICLE_MODEL", 0))
+                                else if (closestCharVehicle.Model.Hash == (int)slot1.GetValue<uint>(section, "VEHICLE_MODEL", 0))
                                 {
-                                    if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot2.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", "") || Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot3.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
+                                    if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot1.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
                                     {
                                         Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 1);
                                         Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
@@ -802,9 +802,9 @@ namespace SaveMyCar
                                     WriteVehicleData(3);
                                 }
 
-                                else if (closestCharVehicle.Model.Hash == (int)slot1.GetValue<uint>(section, "VEHICLE_MODEL", 0) && closestCharVehicle.Model.Hash == (int)slot3.GetValue<uint>(section, "VEHICLE_MODEL", 0))
+                                else if (closestCharVehicle.Model.Hash == (int)slot2.GetValue<uint>(section, "VEHICLE_MODEL", 0))
                                 {
-                                    if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot1.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", "") || Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot3.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
+                                    if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot2.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
                                     {
                                         Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 2);
                                         Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
@@ -833,9 +833,9 @@ namespace SaveMyCar
                                     WriteVehicleData(1);
                                 }
 
-                                else if (closestCharVehicle.Model.Hash == (int)slot2.GetValue<uint>(section, "VEHICLE_MODEL", 0) && closestCharVehicle.Model.Hash == (int)slot1.GetValue<uint>(section, "VEHICLE_MODEL", 0))
+                                else if (closestCharVehicle.Model.Hash == (int)slot3.GetValue<uint>(section, "VEHICLE_MODEL", 0))
                                 {
-                                    if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot2.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", "") || Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot1.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
+                                    if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot3.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
                                     {
                                         Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 3);
                                         Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");

@@ -79,7 +79,7 @@ namespace SaveMyCar
         bool VEHICLE_LEFT_DOOR_OPEN, VEHICLE_RIGHT_DOOR_OPEN, VEHICLE_REAR_LEFT_DOOR_OPEN, VEHICLE_REAR_RIGHT_DOOR_OPEN, VEHICLE_BONNET_OPEN, VEHICLE_TRUNK_OPEN;
         bool VEHICLE_TIRE_1, VEHICLE_TIRE_2, VEHICLE_TIRE_3, VEHICLE_TIRE_4, VEHICLE_TIRE_5, VEHICLE_TIRE_6;
         float VEHICLE_FUEL_LEVEL;
-        int VEHICLE_KM_COUNTER;
+        float VEHICLE_KM_COUNTER;
 
         Random rnd = new Random();
 
@@ -313,15 +313,16 @@ namespace SaveMyCar
                         if (i == 2) { PersonalVehicle2 = PersonalVehicleCheckArr[j]; PersonalVehicleCheckArr2 = PersonalVehicleCheckArr; }
                         if (i == 3) { PersonalVehicle3 = PersonalVehicleCheckArr[j]; PersonalVehicleCheckArr3 = PersonalVehicleCheckArr; }
                     }
-                    else
+                    else if (j == PersonalVehicleCheckArr.Length - 1)
                     {
-                        // The loadingN flags skip this branch, so no respawn is attempted here
-                        // while that slot is flagged as loading.
+                        // A car that does not match is acted on only when it is the last in the
+                        // array, so a matching car anywhere in the array is adopted first. The
+                        // loadingN flags skip this branch, so no respawn is attempted here while
+                        // that slot is flagged as loading.
                         if (i == 1 && loading1 == false)
                         {
-                            // This is the first non-matching car and nothing has been adopted yet,
-                            // so the saved car is spawned and the scan stops. A matching car later
-                            // in the array is therefore never reached on this pass.
+                            // The whole array has been scanned and nothing has been adopted, so
+                            // the saved car is spawned.
                             if (PersonalVehicle == null)
                             {
                                 VehicleLoadFunction(i);
@@ -330,9 +331,9 @@ namespace SaveMyCar
                                 loadInt = 2;
                                 break;
                             }
-                            // An earlier element already matched. The array is wiped to null
-                            // entries but keeps its length, and it is stored back on the slot
-                            // field.
+                            // An earlier element matched, or the slot already holds its car.
+                            // With the scan done, the array is wiped to null entries but keeps
+                            // its length, and it is stored back on the slot field.
                             if (PersonalVehicleCheckArr != null && PersonalVehicleCheckArr.Length != 0) { Array.Clear(PersonalVehicleCheckArr, 0, PersonalVehicleCheckArr.Length); }
                             PersonalVehicleCheckArr1 = PersonalVehicleCheckArr;
                         }

@@ -26,6 +26,7 @@ namespace SaveMyCar.Tests
             Assert.Equal(new[] { 0 }, car.smashedWindows.ToArray());
             Assert.Equal(90, car.Rotation.Z);
             Assert.True(car.IsPersistent);
+            Assert.True(car.IsDriveable);
         }
 
         [Fact]
@@ -43,6 +44,9 @@ namespace SaveMyCar.Tests
             Assert.Equal(4, car.Position.X);
             Assert.Equal(VehicleLockStatus.Locked, car.LockStatus);
             Assert.Equal("Saved Car #1", car.CurrentBlip.Name);
+
+            Play("look 1", "phone on", "wait 200", "phone off", "at 0 40 0", "wait 1000");
+            Assert.True(car.IsPersistent);
         }
 
         [Fact]
@@ -54,6 +58,18 @@ namespace SaveMyCar.Tests
             Play("remove 1", "wait 16000");
 
             Assert.Equal(new[] { "OTHER", "SMC123" }, World.Vehicles.Select(v => v.plate).ToArray());
+        }
+
+        [Fact]
+        public void ASavedCarAfterAnotherOfItsModelIsFoundAgainNotSpawnedTwice()
+        {
+            Play("vehicle ADDER OTHER 50 50 0", "vehicle ADDER SMC123 0 6 0");
+            Save(2);
+
+            Play("switch on", "wait 2000", "switch off", "wait 16000");
+
+            Assert.Equal(2, World.Vehicles.Count);
+            Assert.Equal("Saved Car #1", Car(2).CurrentBlip.Name);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.IO;
 using GTA;
 using Xunit;
 
@@ -74,6 +75,21 @@ namespace SaveMyCar.Tests
             Assert.Equal("B1", Slot(1).GetValue("MICHAELES_SAVED_CAR", "VEHICLE_NUMBER_PLATE_TEXT"));
             Assert.Equal("A2", Slot(2).GetValue("MICHAELES_SAVED_CAR", "VEHICLE_NUMBER_PLATE_TEXT"));
             Assert.Null(Slot(3).GetValue("MICHAELES_SAVED_CAR", "VEHICLE_MODEL"));
+        }
+
+        [Fact]
+        public void TheKeyRemovesASavedCarWhoseModelAnotherSlotAlsoHolds()
+        {
+            File.WriteAllText("scripts/SaveMyCar/slot1.ini", "[MICHAELES_SAVED_CAR]\nVEHICLE_MODEL = 3078201489\nVEHICLE_NUMBER_PLATE_TEXT = A1\nVEHICLE_POSITION_Y = 6\n");
+            File.WriteAllText("scripts/SaveMyCar/slot2.ini", "[MICHAELES_SAVED_CAR]\nVEHICLE_MODEL = 3078201489\nVEHICLE_NUMBER_PLATE_TEXT = A2\nVEHICLE_POSITION_X = 6\n");
+            Start();
+            Play("wait 6000");
+
+            string shown = Save(1);
+
+            Assert.Contains("Successfully deleted", shown);
+            Assert.Equal(0u, Slot(1).GetValue<uint>("MICHAELES_SAVED_CAR", "VEHICLE_MODEL", 1));
+            Assert.Equal("A2", Slot(2).GetValue("MICHAELES_SAVED_CAR", "VEHICLE_NUMBER_PLATE_TEXT"));
         }
 
         [Fact]
