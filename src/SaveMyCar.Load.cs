@@ -194,9 +194,7 @@ namespace SaveMyCar
 					VEHICLE_MOD_35 = config.GetValue<int>(section, "VEHICLE_MOD_35", 0);
 					tempvehicle.SetMod(VehicleMod.TrimDesign, VEHICLE_MOD_35, false);
 					VEHICLE_MOD_36 = config.GetValue<int>(section, "VEHICLE_MOD_36", 0);
-					// Two slots are set by raw index (46 here, 45 below) rather than by name, so
-					// the number in a VEHICLE_MOD_n key is not the mod index.
-					tempvehicle.SetMod((VehicleMod)46, VEHICLE_MOD_36, false);
+					tempvehicle.SetMod(VehicleMod.Windows, VEHICLE_MOD_36, false);
 					VEHICLE_MOD_37 = config.GetValue<int>(section, "VEHICLE_MOD_37", 0);
 					tempvehicle.SetMod(VehicleMod.FrontWheels, VEHICLE_MOD_37, false);
 					VEHICLE_MOD_38 = config.GetValue<int>(section, "VEHICLE_MOD_38", 0);
@@ -204,7 +202,7 @@ namespace SaveMyCar
 					VEHICLE_MOD_39 = config.GetValue<int>(section, "VEHICLE_MOD_39", 0);
 					tempvehicle.SetMod(VehicleMod.Trunk, VEHICLE_MOD_39, false);
 					VEHICLE_MOD_40 = config.GetValue<int>(section, "VEHICLE_MOD_40", 0);
-					tempvehicle.SetMod((VehicleMod)45, VEHICLE_MOD_40, false);
+					tempvehicle.SetMod(VehicleMod.Tank, VEHICLE_MOD_40, false);
 					VEHICLE_MOD_41 = config.GetValue<int>(section, "VEHICLE_MOD_41", 0);
 					tempvehicle.SetMod(VehicleMod.Struts, VEHICLE_MOD_41, false);
 					VEHICLE_MOD_42 = config.GetValue<int>(section, "VEHICLE_MOD_42", 0);
@@ -335,7 +333,7 @@ namespace SaveMyCar
 					{
 						Function.Call(Hash.SET_NOTIFICATION_TEXT_ENTRY, "Personal Car");
 						Function.Call(Hash.ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME, "SaveMyCar by Example Author.");
-						Function.Call((Hash)0x531B84E7DA981FB6, "CHAR_MP_MECHANIC", "CHAR_MP_MECHANIC", true, 7, "Personal car", "~g~Successfully loaded ", 1f, "", 4, 7);
+						Function.Call(Hash._SET_NOTIFICATION_MESSAGE_CLAN_TAG_2, "CHAR_MP_MECHANIC", "CHAR_MP_MECHANIC", true, 7, "Personal car", "~g~Successfully loaded ", 1f, "", 4, 7);
 						Function.Call(Hash.DRAW_NOTIFICATION, false, false);
 						Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "FocusIn", "HintCamSounds");
 						}

@@ -228,9 +228,8 @@ namespace SaveMyCar
             VEHICLE_ALARM = config.GetValue<bool>(section, "VEHICLE_ALARM", false);
 
             config.SetValue<VehicleLockStatus>(section, "VEHICLE_DOORS_LOCK", closestCharVehicle.LockStatus);
-            // The default of 0 is cast to the VehicleLockStatus enum. The same applies to the
-            // window tint below.
-            VEHICLE_DOORS_LOCK = config.GetValue<VehicleLockStatus>(section, "VEHICLE_DOORS_LOCK", 0);
+            // The lock status falls back to None, and so does the window tint below.
+            VEHICLE_DOORS_LOCK = config.GetValue<VehicleLockStatus>(section, "VEHICLE_DOORS_LOCK", VehicleLockStatus.None);
 
             config.SetValue<bool>(section, "VEHICLE_NEON_BACK", closestCharVehicle.IsNeonLightsOn(VehicleNeonLight.Back));
             VEHICLE_NEON_BACK = config.GetValue<bool>(section, "VEHICLE_NEON_BACK", false);
@@ -248,7 +247,7 @@ namespace SaveMyCar
             VEHICLE_NEON_LIGHTS_COLOUR = config.GetValue<Color>(section, "VEHICLE_NEON_LIGHTS_COLOUR", Color.Wheat);
 
             config.SetValue<VehicleWindowTint>(section, "VEHICLE_WINDOW_TINT", closestCharVehicle.WindowTint);
-            VEHICLE_WINDOW_TINT = config.GetValue<VehicleWindowTint>(section, "VEHICLE_WINDOW_TINT", 0);
+            VEHICLE_WINDOW_TINT = config.GetValue<VehicleWindowTint>(section, "VEHICLE_WINDOW_TINT", VehicleWindowTint.None);
 
             config.SetValue<float>(section, "VEHICLE_ENGINE_HEALTH", closestCharVehicle.EngineHealth);
             // Engine and body health fall back to 800 when the stored value cannot be read.

@@ -278,7 +278,7 @@ namespace SaveMyCar
                             PersonalVehicle1.EngineHealth = 200.0f;
                         }
                         PersonalVehicle1.DirtLevel = 15.0f;
-                        Function.Call((Hash)0x3AFDC536C3D01674, PersonalVehicle1, 1);
+                        Function.Call(Hash.SET_VEHICLE_ENVEFF_SCALE, PersonalVehicle1, 1);
                     }
                 }
                 if (PersonalVehicle2 != null)
@@ -301,7 +301,7 @@ namespace SaveMyCar
                             PersonalVehicle2.EngineHealth = 200.0f;
                         }
                         PersonalVehicle2.DirtLevel = 15.0f;
-                        Function.Call((Hash)0x3AFDC536C3D01674, PersonalVehicle2, 1);
+                        Function.Call(Hash.SET_VEHICLE_ENVEFF_SCALE, PersonalVehicle2, 1);
                     }
                 }
                 if (PersonalVehicle3 != null)
@@ -324,7 +324,7 @@ namespace SaveMyCar
                             PersonalVehicle3.EngineHealth = 200.0f;
                         }
                         PersonalVehicle3.DirtLevel = 15.0f;
-                        Function.Call((Hash)0x3AFDC536C3D01674, PersonalVehicle3, 1);
+                        Function.Call(Hash.SET_VEHICLE_ENVEFF_SCALE, PersonalVehicle3, 1);
                     }
                 }
 

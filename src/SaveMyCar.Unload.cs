@@ -217,9 +217,9 @@ namespace SaveMyCar
             config.SetValue(section, "VEHICLE_ALARM", false);
             VEHICLE_ALARM = config.GetValue(section, "VEHICLE_ALARM", false);
 
-            // Lock status 0 is the enum's zero value, and it is also the read-back default.
-            config.SetValue(section, "VEHICLE_DOORS_LOCK", (VehicleLockStatus)0);
-            VEHICLE_DOORS_LOCK = config.GetValue(section, "VEHICLE_DOORS_LOCK", (VehicleLockStatus)0);
+            // The lock status is reset to None, which is also the read-back default.
+            config.SetValue(section, "VEHICLE_DOORS_LOCK", VehicleLockStatus.None);
+            VEHICLE_DOORS_LOCK = config.GetValue(section, "VEHICLE_DOORS_LOCK", VehicleLockStatus.None);
 
             config.SetValue(section, "VEHICLE_NEON_BACK", false);
             VEHICLE_NEON_BACK = config.GetValue(section, "VEHICLE_NEON_BACK", false);
@@ -236,8 +236,8 @@ namespace SaveMyCar
             config.SetValue(section, "VEHICLE_NEON_LIGHTS_COLOUR", Color.Wheat);
             VEHICLE_NEON_LIGHTS_COLOUR = config.GetValue(section, "VEHICLE_NEON_LIGHTS_COLOUR", Color.Wheat);
 
-            config.SetValue(section, "VEHICLE_WINDOW_TINT", (VehicleWindowTint)0);
-            VEHICLE_WINDOW_TINT = config.GetValue(section, "VEHICLE_WINDOW_TINT", (VehicleWindowTint)0);
+            config.SetValue(section, "VEHICLE_WINDOW_TINT", VehicleWindowTint.None);
+            VEHICLE_WINDOW_TINT = config.GetValue(section, "VEHICLE_WINDOW_TINT", VehicleWindowTint.None);
 
             // Health is written as 0. The 800 default on read-back only applies when the key is
             // missing, not to the value just written.

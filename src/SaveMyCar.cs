@@ -303,7 +303,7 @@ namespace SaveMyCar
                     // equal the saved values for a car to count as this slot's car. Two cars of
                     // the same model with the same plate and colours cannot be told apart, and the
                     // last one in the array wins.
-                    if (Function.Call<string>((Hash)0x7CE1CCB9B293020E, PersonalVehicleCheckArr[j]) == configCheck.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", "")
+                    if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, PersonalVehicleCheckArr[j]) == configCheck.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", "")
                          && PersonalVehicleCheckArr[j].PearlescentColor == configCheck.GetValue<VehicleColor>(section, "VEHICLE_MOD_PEARLESCENT_COLOR", VehicleColor.MetallicFrostWhite)
                          && PersonalVehicleCheckArr[j].PrimaryColor == configCheck.GetValue<VehicleColor>(section, "VEHICLE_MOD_COLOR_1", VehicleColor.MetallicFrostWhite)
                          && PersonalVehicleCheckArr[j].SecondaryColor == configCheck.GetValue<VehicleColor>(section, "VEHICLE_MOD_COLOR_2", VehicleColor.MetallicFrostWhite))
