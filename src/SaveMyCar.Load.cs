@@ -86,7 +86,6 @@ namespace SaveMyCar
 					VEHICLE_ROTATION_Z = config.GetValue<float>(section, "VEHICLE_ROTATION_Z", 0);
 					VEHICLE_MODEL = (GTA.Native.VehicleHash)config.GetValue<uint>(section, "VEHICLE_MODEL", 0);
 					var vehicleposition = new Vector3(VEHICLE_POSITION_X, VEHICLE_POSITION_Y, VEHICLE_POSITION_Z);
-					var vehiclerotation = new Vector3(VEHICLE_ROTATION_X, VEHICLE_ROTATION_Y, VEHICLE_ROTATION_Z);
 					// The model has to be resident before CreateVehicle. The loop yields 10 ms per
 					// pass and has no limit, so a model that never loads keeps this script
 					// waiting.
@@ -317,7 +316,6 @@ namespace SaveMyCar
 					VEHICLE_FUEL_LEVEL = config.GetValue<float>(section, "VEHICLE_FUEL_LEVEL", 0);
 					tempvehicle.FuelLevel = VEHICLE_FUEL_LEVEL;
 					VEHICLE_KM_COUNTER = config.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0);
-					var wsbone = Function.Call<int>(Hash.GET_ENTITY_BONE_INDEX_BY_NAME, tempvehicle, "windscreen");
 					// This defaults to true, so a slot without this key keeps its windscreen.
 					VEHICLE_WINDSHIELD = config.GetValue<bool>(section, "VEHICLE_WINDSHIELD", true);
 					if (VEHICLE_WINDSHIELD == false) { Function.Call((Hash)0x6D645D59FB5F5AD3, tempvehicle); }

@@ -530,7 +530,7 @@ namespace SaveMyCar
                 // on every tick.
                 if (settings.GetValue<bool>("SETTINGS", "SHOW_CROSSHAIR", true))
                 {
-                    Function.Call(unchecked((Hash)0xEA7F0AD7E9BA676F));
+                    Function.Call((Hash)0xEA7F0AD7E9BA676F);
                     Function.Call(Hash.SHOW_HUD_COMPONENT_THIS_FRAME, 14);
                 }
 
@@ -538,7 +538,7 @@ namespace SaveMyCar
             //////////////////Mileage tracker and wanted status//////////////////
                 if (Function.Call<bool>(Hash.IS_CONTROL_JUST_PRESSED, 0, settings.GetValue<int>("SETTINGS", "SHOW_MPH_TRAVELLED", 37)))
                 {
-                    Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 2);
+                    Function.Call((Hash)0x95C9E72F3D7DEC9B, 2);
 
                     Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
 
@@ -683,7 +683,7 @@ namespace SaveMyCar
                                 UnsetAlarmSoundEffect();
                                 closestCharVehicle.LockStatus = VehicleLockStatus.Unlocked;
                                 closestCharVehicle.HasAlarm = false;
-                                Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 1);
+                                Function.Call((Hash)0x95C9E72F3D7DEC9B, 1);
                                 Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                             }
                             else
@@ -694,7 +694,7 @@ namespace SaveMyCar
                                 closestCharVehicle.HasAlarm = true;
                                 Function.Call(Hash.SET_VEHICLE_ALARM, closestCharVehicle, true);
                                 SetAlarmSoundEffect();
-                                Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 2);
+                                Function.Call((Hash)0x95C9E72F3D7DEC9B, 2);
                                 Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                             }
                         }
@@ -708,7 +708,7 @@ namespace SaveMyCar
                                 UnsetAlarmSoundEffect();
                                 Game.Player.Character.CurrentVehicle.LockStatus = VehicleLockStatus.Unlocked;
                                 Game.Player.Character.CurrentVehicle.HasAlarm = false;
-                                Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 1);
+                                Function.Call((Hash)0x95C9E72F3D7DEC9B, 1);
                                 Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                             }
                             else
@@ -717,7 +717,7 @@ namespace SaveMyCar
                                 Game.Player.Character.CurrentVehicle.HasAlarm = true;
                                 Function.Call(Hash.SET_VEHICLE_ALARM, Game.Player.Character.CurrentVehicle, true);
                                 SetAlarmSoundEffect();
-                                Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 2);
+                                Function.Call((Hash)0x95C9E72F3D7DEC9B, 2);
                                 Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                             }
                         }
@@ -751,7 +751,7 @@ namespace SaveMyCar
                         {
                             if (closestCharVehicle.Model.Hash != (int)slot2.GetValue<uint>(section, "VEHICLE_MODEL", 0) && closestCharVehicle.Model.Hash != (int)slot3.GetValue<uint>(section, "VEHICLE_MODEL", 0) && Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) != slot2.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", "") && Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) != slot3.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
                             {
-                                Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 1);
+                                Function.Call((Hash)0x95C9E72F3D7DEC9B, 1);
                                 Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                 WriteVehicleData(1);
                             }
@@ -772,7 +772,7 @@ namespace SaveMyCar
                                 {
                                     if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot1.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
                                     {
-                                        Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 1);
+                                        Function.Call((Hash)0x95C9E72F3D7DEC9B, 1);
                                         Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                         WriteVehicleData(1);
                                     }
@@ -785,7 +785,7 @@ namespace SaveMyCar
                             {
                                 // This slot is used only when no other slot shares this model or
                                 // holds this plate.
-                                Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 2);
+                                Function.Call((Hash)0x95C9E72F3D7DEC9B, 2);
                                 Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                 WriteVehicleData(2);
                             }
@@ -806,7 +806,7 @@ namespace SaveMyCar
                                 {
                                     if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot2.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
                                     {
-                                        Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 2);
+                                        Function.Call((Hash)0x95C9E72F3D7DEC9B, 2);
                                         Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                         WriteVehicleData(2);
                                     }
@@ -817,7 +817,7 @@ namespace SaveMyCar
                         {
                             if (closestCharVehicle.Model.Hash != (int)slot2.GetValue<uint>(section, "VEHICLE_MODEL", 0) && closestCharVehicle.Model.Hash != (int)slot1.GetValue<uint>(section, "VEHICLE_MODEL", 0) && Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) != slot2.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", "") && Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) != slot1.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
                             {
-                                Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 3);
+                                Function.Call((Hash)0x95C9E72F3D7DEC9B, 3);
                                 Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                 WriteVehicleData(3);
                             }
@@ -837,7 +837,7 @@ namespace SaveMyCar
                                 {
                                     if (Function.Call<string>(Hash.GET_VEHICLE_NUMBER_PLATE_TEXT, closestCharVehicle) == slot3.GetValue<string>(section, "VEHICLE_NUMBER_PLATE_TEXT", ""))
                                     {
-                                        Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 3);
+                                        Function.Call((Hash)0x95C9E72F3D7DEC9B, 3);
                                         Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                         WriteVehicleData(3);
                                     }
@@ -861,27 +861,27 @@ namespace SaveMyCar
                                         {
                                             // All three slots are full, so the new vehicle
                                             // replaces the one in slot 1.
-                                            Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 1);
+                                            Function.Call((Hash)0x95C9E72F3D7DEC9B, 1);
                                             Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                             WriteVehicleData(1);
                                         }
                                         else
                                         {
-                                            Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 3);
+                                            Function.Call((Hash)0x95C9E72F3D7DEC9B, 3);
                                             Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                             WriteVehicleData(3);
                                         }
                                     }
                                     else
                                     {
-                                        Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 2);
+                                        Function.Call((Hash)0x95C9E72F3D7DEC9B, 2);
                                         Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                         WriteVehicleData(2);
                                     }
                                 }
                                 else
                                 {
-                                    Function.Call(unchecked((Hash)0x95C9E72F3D7DEC9B), 1);
+                                    Function.Call((Hash)0x95C9E72F3D7DEC9B, 1);
                                     Function.Call(Hash.PLAY_SOUND_FRONTEND, -1, "Phone_Generic_Key_01", "HUD_MINIGAME_SOUNDSET");
                                     WriteVehicleData(1);
                                 }

@@ -11,26 +11,20 @@ namespace SaveMyCar
         // Method to reset settings
         void VehicleUnloadFunction(int i)
         {
-            // Holds the chosen slot's running distance; it is picked here together with that
-            // slot's config.
-            float km_counter_tmp = 0;
             // Values other than 1, 2 or 3 match no branch, so config keeps whichever slot it was
             // last bound to and that slot is the one cleared below.
             if (i == 1)
             {
-                km_counter_tmp = km_counter1;
                 config = slot1;
             }
 
             if (i == 2)
             {
-                km_counter_tmp = km_counter2;
                 config = slot2;
             }
 
             if (i == 3)
             {
-                km_counter_tmp = km_counter3;
                 config = slot3;
             }
 
@@ -45,7 +39,7 @@ namespace SaveMyCar
             VEHICLE_MODEL = config.GetValue(section, "VEHICLE_MODEL", (VehicleHash)0);
 
             config.SetValue(section, "VEHICLE_ENVEFF_SCALE", 0);
-            VEHICLE_ENVEFF_SCALE = config.GetValue(section, "VEHICLE_ENVEFF_SCALE", (float)0);
+            VEHICLE_ENVEFF_SCALE = config.GetValue(section, "VEHICLE_ENVEFF_SCALE", 0f);
 
             // Mod slots are stored as -1. The read-back default of 0 only matters if the key is
             // missing.
@@ -242,10 +236,10 @@ namespace SaveMyCar
             // Health is written as 0. The 800 default on read-back only applies when the key is
             // missing, not to the value just written.
             config.SetValue(section, "VEHICLE_ENGINE_HEALTH", 0);
-            VEHICLE_ENGINE_HEALTH = config.GetValue(section, "VEHICLE_ENGINE_HEALTH", (float)800);
+            VEHICLE_ENGINE_HEALTH = config.GetValue(section, "VEHICLE_ENGINE_HEALTH", 800f);
 
             config.SetValue(section, "VEHICLE_BODY_HEALTH", 0);
-            VEHICLE_BODY_HEALTH = config.GetValue(section, "VEHICLE_BODY_HEALTH", (float)800);
+            VEHICLE_BODY_HEALTH = config.GetValue(section, "VEHICLE_BODY_HEALTH", 800f);
 
             config.SetValue(section, "VEHICLE_LEFT_HEADLIGHT", false);
             VEHICLE_LEFT_HEADLIGHT = config.GetValue(section, "VEHICLE_LEFT_HEADLIGHT", false);
@@ -287,7 +281,7 @@ namespace SaveMyCar
             VEHICLE_NUMBER_PLATE_TEXT_INDEX = config.GetValue(section, "VEHICLE_NUMBER_PLATE_TEXT_INDEX", 0);
 
             config.SetValue(section, "VEHICLE_DIRT_LEVEL", 0);
-            VEHICLE_DIRT_LEVEL = config.GetValue(section, "VEHICLE_DIRT_LEVEL", (float)0);
+            VEHICLE_DIRT_LEVEL = config.GetValue(section, "VEHICLE_DIRT_LEVEL", 0f);
 
             // The parking position and rotation are cleared only when the player is not sitting in
             // a vehicle. If the player is seated, the stored spot and its fields keep their
@@ -295,22 +289,22 @@ namespace SaveMyCar
             if (!Game.Player.Character.IsSittingInVehicle())
             {
                 config.SetValue(section, "VEHICLE_POSITION_X", 0);
-                VEHICLE_POSITION_X = config.GetValue(section, "VEHICLE_POSITION_X", (float)0);
+                VEHICLE_POSITION_X = config.GetValue(section, "VEHICLE_POSITION_X", 0f);
 
                 config.SetValue(section, "VEHICLE_POSITION_Y", 0);
-                VEHICLE_POSITION_Y = config.GetValue(section, "VEHICLE_POSITION_Y", (float)0);
+                VEHICLE_POSITION_Y = config.GetValue(section, "VEHICLE_POSITION_Y", 0f);
 
                 config.SetValue(section, "VEHICLE_POSITION_Z", 0);
-                VEHICLE_POSITION_Z = config.GetValue(section, "VEHICLE_POSITION_Z", (float)0);
+                VEHICLE_POSITION_Z = config.GetValue(section, "VEHICLE_POSITION_Z", 0f);
 
                 config.SetValue(section, "VEHICLE_ROTATION_X", 0);
-                VEHICLE_ROTATION_X = config.GetValue(section, "VEHICLE_ROTATION_X", (float)0);
+                VEHICLE_ROTATION_X = config.GetValue(section, "VEHICLE_ROTATION_X", 0f);
 
                 config.SetValue(section, "VEHICLE_ROTATION_Y", 0);
-                VEHICLE_ROTATION_Y = config.GetValue(section, "VEHICLE_ROTATION_Y", (float)0);
+                VEHICLE_ROTATION_Y = config.GetValue(section, "VEHICLE_ROTATION_Y", 0f);
 
                 config.SetValue(section, "VEHICLE_ROTATION_Z", 0);
-                VEHICLE_ROTATION_Z = config.GetValue(section, "VEHICLE_ROTATION_Z", (float)0);
+                VEHICLE_ROTATION_Z = config.GetValue(section, "VEHICLE_ROTATION_Z", 0f);
             }
 
             // Door keys are written as the integer 0 but read back as bool, with false as the
@@ -377,11 +371,11 @@ namespace SaveMyCar
             VEHICLE_STOLEN = config.GetValue(section, "VEHICLE_STOLEN", false);
 
             // Fuel is stored as 0. The 100 default applies only when the key is absent.
-            config.SetValue(section, "VEHICLE_FUEL_LEVEL", (float)0);
-            VEHICLE_FUEL_LEVEL = config.GetValue(section, "VEHICLE_FUEL_LEVEL", (float)100);
+            config.SetValue(section, "VEHICLE_FUEL_LEVEL", 0f);
+            VEHICLE_FUEL_LEVEL = config.GetValue(section, "VEHICLE_FUEL_LEVEL", 100f);
 
-            // This resets the stored distance for the slot. The per-slot counter picked at the top
-            // is not written here.
+            // This resets the stored distance for the slot; the slot's km_counter field is left
+            // as it is.
             config.SetValue(section, "VEHICLE_KM_COUNTER", 0);
             VEHICLE_KM_COUNTER = config.GetValue(section, "VEHICLE_KM_COUNTER", 0);
 

@@ -296,7 +296,7 @@ namespace SaveMyCar
                 // The stored model is read as uint and passed through int so that model hashes
                 // above int.MaxValue keep their bit pattern. For example, 0xB779A091 becomes the
                 // negative int -1216765807.
-                PersonalVehicleCheckArr = World.GetAllVehicles((Model)(int)configCheck.GetValue<uint>(section, "VEHICLE_MODEL", 0));
+                PersonalVehicleCheckArr = World.GetAllVehicles((int)configCheck.GetValue<uint>(section, "VEHICLE_MODEL", 0));
                 for (int j = 0; j < PersonalVehicleCheckArr.Length; j++)
                 {
                     // The number plate text, the pearlescent colour and both body colours must all
