@@ -17,7 +17,7 @@ namespace SaveMyCar
 		/// </summary>
 		void VehicleLoadFunction(int i)
 		{
-			float tempnumber = 0;
+			float km_counter_tmp = 0;
 			Vehicle tempvehicle = null;
 			uint tempmodel = 0;
 			// Runs before the slot is read, ahead of any spawning.
@@ -37,7 +37,7 @@ namespace SaveMyCar
 							}
 				}
 				// Kept aside so that the counter can be restored once loading is done.
-				tempnumber = km_counter1;
+				km_counter_tmp = km_counter1;
 		}
 			if (i == 2)
 			{
@@ -51,7 +51,7 @@ namespace SaveMyCar
 						tempmodel = config.GetValue<uint>(section, "VEHICLE_MODEL", 0);
 					}
 				}
-				tempnumber = km_counter2;
+				km_counter_tmp = km_counter2;
 			}
 			if (i == 3)
 			{
@@ -65,7 +65,7 @@ namespace SaveMyCar
 						tempmodel = config.GetValue<uint>(section, "VEHICLE_MODEL", 0);
 					}
 				}
-				tempnumber = km_counter3;
+				km_counter_tmp = km_counter3;
 			}
 			// This reads from whichever settings object the slot branch above chose; for i outside
 			// 1 to 3, config and tempvehicle keep their earlier values.
@@ -338,9 +338,9 @@ namespace SaveMyCar
 					// The counter captured at the start is written back here, so loading never
 					// changes the slot's km counter, and the loading flag is cleared only after
 					// every saved property has been applied.
-					if (i == 1) { loading1 = false; km_counter1 = tempnumber; }
-					if (i == 2) { loading2 = false; km_counter2 = tempnumber; }
-					if (i == 3) { loading3 = false; km_counter3 = tempnumber; }
+					if (i == 1) { loading1 = false; km_counter1 = km_counter_tmp; }
+					if (i == 2) { loading2 = false; km_counter2 = km_counter_tmp; }
+					if (i == 3) { loading3 = false; km_counter3 = km_counter_tmp; }
 
 				}
 			}

@@ -898,30 +898,30 @@ namespace SaveMyCar
                 Vector3 rotation = Function.Call<Vector3>(Hash.GET_GAMEPLAY_CAM_ROT);
                 // 0.0174532924 is π/180, which turns the camera's degrees into radians. Z is the
                 // yaw and X is the pitch.
-                double num = rotation.Z * 0.0174532924f;
-                double num2 = rotation.X * 0.0174532924f;
-                double num3 = Math.Abs(Math.Cos(num2));
+                double yaw = rotation.Z * 0.0174532924f;
+                double pitch = rotation.X * 0.0174532924f;
+                double cosPitch = Math.Abs(Math.Cos(pitch));
                 // This gives a unit direction from yaw and pitch. Example: yaw 0 and pitch 0 give
                 // (0, 1, 0). Yaw 90 gives (-1, 0, 0). Pitch 90 gives (0, 0, 1). The cosine of the
                 // pitch shortens the horizontal part as the camera tilts.
-                Vector3 dir = new Vector3((float)(-(float)Math.Sin(num) * num3), (float)(Math.Cos(num) * num3), (float)Math.Sin(num2));
+                Vector3 dir = new Vector3((float)(-(float)Math.Sin(yaw) * cosPitch), (float)(Math.Cos(yaw) * cosPitch), (float)Math.Sin(pitch));
                 // The ray runs 1000 units along the camera direction and can hit any kind of
                 // entity.
                 RaycastResult raycastResult = World.Raycast(point, point + (dir * 1000f), IntersectOptions.Everything);
                 // This point lies 3 units in front of the player in the player's own frame, where
                 // +Y is forward. The closest-vehicle search is centred there rather than on the
                 // player.
-                Vector3 BehindPVehicle = Game.Player.Character.GetOffsetInWorldCoords(new Vector3(0f, 3.0f, 0));
+                Vector3 AheadOfPlayer = Game.Player.Character.GetOffsetInWorldCoords(new Vector3(0f, 3.0f, 0));
 
                 
                 // A vehicle is selected only when the camera ray hits the same vehicle that is
                 // nearest to the point ahead, within 10 units. Looking at a different car, or at
                 // nothing, clears the selection below.
-                if (raycastResult.HitEntity == World.GetClosestVehicle(BehindPVehicle, 10.0f) && World.GetClosestVehicle(BehindPVehicle, 10.0f) != null)
+                if (raycastResult.HitEntity == World.GetClosestVehicle(AheadOfPlayer, 10.0f) && World.GetClosestVehicle(AheadOfPlayer, 10.0f) != null)
                 {
 
                     Marker = true;
-                    closestCharVehicle = World.GetClosestVehicle(BehindPVehicle, 10.0f);
+                    closestCharVehicle = World.GetClosestVehicle(AheadOfPlayer, 10.0f);
 
 
                     if (settings.GetValue<bool>("Settings", "HINT_TOGGLE", true))
@@ -930,28 +930,28 @@ namespace SaveMyCar
                         // The configured control number is cast to Inputs, and its enum name is
                         // placed between tildes in the hint text. A number with no enum member
                         // comes out as plain digits.
-                        string Hint1 = ((Inputs)SaveRemove).ToString();
+                        string SaveRemoveHint = ((Inputs)SaveRemove).ToString();
                         int LockUnlock = settings.GetValue<int>("SETTINGS", "LOCK_UNLOCK_CAR", 72);
-                        string Hint2 = ((Inputs)LockUnlock).ToString();
-                        int MilesHint = settings.GetValue<int>("SETTINGS", "SHOW_MPH_TRAVELLED", 37);
-                        string Hint3 = ((Inputs)MilesHint).ToString();
+                        string LockUnlockHint = ((Inputs)LockUnlock).ToString();
+                        int ShowMileage = settings.GetValue<int>("SETTINGS", "SHOW_MPH_TRAVELLED", 37);
+                        string ShowMileageHint = ((Inputs)ShowMileage).ToString();
 
                         // Unsaved vehicles only get the save hint. Saved ones also show lock or
                         // unlock, depending on their current lock status, plus remove and mileage.
                         if (closestCharVehicle != PersonalVehicle1 && closestCharVehicle != PersonalVehicle2 && closestCharVehicle != PersonalVehicle3)
                         {
-                            ShowHintString("~" + Hint1 + "~ ~g~Save ~w~car");
+                            ShowHintString("~" + SaveRemoveHint + "~ ~g~Save ~w~car");
                         }
                         else
                         {
 
                             if (closestCharVehicle.LockStatus == VehicleLockStatus.Locked || closestCharVehicle.LockStatus == VehicleLockStatus.LockedForPlayer)
                             {
-                                ShowHintString("~" + Hint2 + "~ ~w~Unlock~" + Hint1 + "~ ~r~Remove ~" + Hint3 + "~ ~w~mileage");
+                                ShowHintString("~" + LockUnlockHint + "~ ~w~Unlock~" + SaveRemoveHint + "~ ~r~Remove ~" + ShowMileageHint + "~ ~w~mileage");
                             }
                             else
                             {
-                                ShowHintString("~" + Hint2 + "~ ~w~Lock~" + Hint1 + "~ ~r~Remove ~" + Hint3 + "~ ~w~mileage");
+                                ShowHintString("~" + LockUnlockHint + "~ ~w~Lock~" + SaveRemoveHint + "~ ~r~Remove ~" + ShowMileageHint + "~ ~w~mileage");
                             }
                         }
                     }

@@ -397,8 +397,8 @@ namespace SaveMyCar
 
                 // GET_ENTITY_BONE_INDEX_BY_NAME returns -1 when the model has no bone of that
                 // name. This is how a vehicle without a windscreen is recognised.
-                var DoesWindowExist_1 = Function.Call<int>(GTA.Native.Hash.GET_ENTITY_BONE_INDEX_BY_NAME, PlayerVehicle, "windscreen");
-                if (DoesWindowExist_1 == -1)
+                var windshield = Function.Call<int>(GTA.Native.Hash.GET_ENTITY_BONE_INDEX_BY_NAME, PlayerVehicle, "windscreen");
+                if (windshield == -1)
                 {
                     // Models without the bone are stored as false.
                     config.SetValue(section, "VEHICLE_WINDSHIELD", false);
@@ -413,8 +413,8 @@ namespace SaveMyCar
 
                 // This uses the same bone check as above, but for the rear screen bone
                 // "windscreen_r".
-                var DoesWindowExist_2 = Function.Call<int>(GTA.Native.Hash.GET_ENTITY_BONE_INDEX_BY_NAME, PlayerVehicle, "windscreen_r");
-                if (DoesWindowExist_2 == -1)
+                var rearWindshield = Function.Call<int>(GTA.Native.Hash.GET_ENTITY_BONE_INDEX_BY_NAME, PlayerVehicle, "windscreen_r");
+                if (rearWindshield == -1)
                 {
                     // Models without the rear screen bone are stored as false.
                     config.SetValue(section, "VEHICLE_REAR_WINDOW", false);
