@@ -249,8 +249,6 @@ namespace SaveMyCar
                     // when the else branch saves.
                     if (slot1.GetValue<float>(section, "VEHICLE_KM_COUNTER", 0) == 0)
                     {
-                        // Dirt is forced to 15 on every pass, so washing the vehicle does not last
-                        // while it is over the limit.
                         slot1.SetValue<float>(section, "VEHICLE_KM_COUNTER", rnd.Next(100, 10000));
                     }
                     else
@@ -277,6 +275,8 @@ namespace SaveMyCar
                         {
                             PersonalVehicle1.EngineHealth = 200.0f;
                         }
+                        // Dirt is forced to 15 on every pass, so washing the vehicle does not last
+                        // while it is over the limit.
                         PersonalVehicle1.DirtLevel = 15.0f;
                         Function.Call(Hash.SET_VEHICLE_ENVEFF_SCALE, PersonalVehicle1, 1);
                     }
